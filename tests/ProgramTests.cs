@@ -71,6 +71,7 @@ namespace CaldaTo.Tests
         public void TraceFileHoldsHeaderAndTracedMethods()
         {
             string traceFile = typeof(Program).Assembly.Location + ".tra";
+            File.Delete(traceFile);
             Util.TraceFlag.Level = TraceLevel.Info;
             try
             {
@@ -92,11 +93,13 @@ namespace CaldaTo.Tests
         [Fact]
         public void ExceptionEscapingMainIsSavedInTheCrashFile()
         {
+            string crashFile = typeof(Program).Assembly.Location + ".exc";
+            File.Delete(crashFile);
             var input = new StringReader("");
             input.Dispose();
             Console.SetIn(input);
             Assert.Equal(1, Program.Main(new string[0]));
-            string crash = File.ReadAllText(typeof(Program).Assembly.Location + ".exc");
+            string crash = File.ReadAllText(crashFile);
             Assert.Contains("CaldaTo v1.0.0", crash);
             Assert.Contains("ObjectDisposedException", crash);
         }
